@@ -1,0 +1,696 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A drawn egg that, once completed, waits, shakes in cycles, then splits at its mid-height into a
+/// top and bottom half and hatches; it can instead be eaten by sucking its lines toward a mouth
+/// point.
+/// </summary>
+public class EggDrawing : AdaptiveDrawing
+{
+	public bool inSnakeZone;
+
+	public bool inNest;
+
+	public bool inFullNest;
+
+	public HatchType hatchType;
+
+	public GameObject eggEffectBounds;
+
+	public EggState state;
+
+	public Nest nest;
+
+	private Billboard _billboard;
+
+	private int _totalShakeCycles;
+
+	private bool _shaking;
+
+	private Quaternion _leftRotation;
+
+	private Quaternion _rightRotation;
+
+	private Quaternion _centerRotation;
+
+	private float _tinyTimer;
+
+	private float _waitTimer = 0.75f;
+
+	private float _shakeDelay = 0.5f;
+
+	private float _shakeAmount = 15f;
+
+	private int _shakesRemaining = 3;
+
+	private int _shakesInCycle = 3;
+
+	private int _maxShakeCycles = 2;
+
+	private float _tinyTime = 0.15f;
+
+	private float _hatchTime = 1.5f;
+
+	private Vector3 _eatPoint;
+
+	private float _eggEatCounter;
+
+	private bool _eatAnimationStarted;
+
+	private float _swallowTime;
+
+	private DrawingMesh topFill;
+
+	private DrawingMesh bottomFill;
+
+	private bool _hatchSplit;
+
+	private List<Line> _topLines;
+
+	private List<Line> _topLinesToRemove;
+
+	private List<Line> _bottomLines;
+
+	private List<Line> _bottomLinesToRemove;
+
+	private GameObject topObject;
+
+	private Material fillMaterial;
+
+	private Dragon _spawnDragon;
+
+	private AudioSource _audioSource;
+
+	public static bool explosion = false;
+
+	public override void Awake()
+	{
+		base.Awake();
+		drawingType = DrawingType.Egg;
+		_lineColor = Color.black;
+		fillMaterial = new Material(_lineShader);
+		fillMaterial.color = EpicColors.DarkGray;
+		_audioSource = new GameObject("AudioSource")
+		{
+			transform = { parent = base.transform }
+		}.AddComponent<AudioSource>();
+		_audioSource.maxDistance = 30f;
+		_audioSource.rolloffMode = AudioRolloffMode.Linear;
+		_audioSource.dopplerLevel = 0f;
+		_rayOffset = 2f;
+	}
+
+	public override void Start()
+	{
+		base.Start();
+		thickness = 0.3f;
+	}
+
+	public override Drawing NewDrawingOfThisType()
+	{
+		EggDrawing eggDrawing = new GameObject().AddComponent<EggDrawing>();
+		eggDrawing.gameObject.name = "egg";
+		return eggDrawing;
+	}
+
+	public override void Complete()
+	{
+		base.Complete();
+		eggEffectBounds = (Object.Instantiate(DrawingManager.instance.eggEffectObject) as GameObject);
+		eggEffectBounds.GetComponent<EggEffect>().egg = this;
+		eggEffectBounds.transform.position = base.transform.position;
+		CreateFillMeshes();
+		_billboard = GetComponent<Billboard>();
+		_shakesInCycle = _shakesRemaining;
+		state = EggState.None;
+		Messenger.instance.Publish("egg", new Message(this, "complete"));
+	}
+
+	public void Eat(Vector3 mouthPoint, float delay, float swallowTime = 3f)
+	{
+		_eatPoint = mouthPoint;
+		state = EggState.Eatting;
+		Object.Destroy(eggEffectBounds);
+		_eggEatCounter = delay;
+		_swallowTime = swallowTime;
+	}
+
+	public void StartEatAnimation()
+	{
+		// Frees the nest so another egg can take it.
+		if ((bool)(Object)nest && nest.occupied)
+		{
+			nest.occupied = false;
+		}
+		if (lines != null)
+		{
+			foreach (Line line in lines)
+			{
+				line.Die(LineDeaths.SuckTowardsPoint, default(Color?), _swallowTime, 1f, _eatPoint);
+			}
+		}
+		if (_topLines != null)
+		{
+			foreach (Line topLine in _topLines)
+			{
+				topLine.Die(LineDeaths.SuckTowardsPoint, default(Color?), _swallowTime, 1f, _eatPoint);
+			}
+		}
+		if (_bottomLines != null)
+		{
+			foreach (Line bottomLine in _bottomLines)
+			{
+				bottomLine.Die(LineDeaths.SuckTowardsPoint, null, _swallowTime, 1f, _eatPoint);
+			}
+		}
+		if (topFill != null)
+		{
+			topFill.Die(LineDeaths.SuckTowardsPoint, default(Color?), _swallowTime, 1f, _eatPoint);
+		}
+		if (bottomFill != null)
+		{
+			bottomFill.Die(LineDeaths.SuckTowardsPoint, default(Color?), _swallowTime, 1f, _eatPoint);
+		}
+	}
+
+	public override void Update()
+	{
+		base.Update();
+		if (!completed)
+		{
+			return;
+		}
+		if (state == EggState.None)
+		{
+			_waitTimer -= Time.deltaTime;
+			if (_waitTimer <= 0f)
+			{
+				if (inSnakeZone)
+				{
+					state = EggState.Shaking;
+				}
+				else if (inNest)
+				{
+					state = EggState.Shaking;
+				}
+				else
+				{
+					state = EggState.Shaking;
+				}
+			}
+		}
+		switch (state)
+		{
+		case EggState.Shaking:
+			if (!_shaking)
+			{
+				if (_totalShakeCycles >= _maxShakeCycles)
+				{
+					state = EggState.Hatching;
+					_audioSource.PlayOneShot(DrawingManager.instance.EggHatchSound);
+					SetupHatching();
+					break;
+				}
+				_shakeDelay -= Time.deltaTime;
+				if (_shakeDelay <= 0f)
+				{
+					_audioSource.PlayOneShot(DrawingManager.instance.EggShakeSound);
+					_shaking = true;
+					_shakeDelay = Random.Range(0.5f, 1f);
+					if ((bool)(Object)_billboard)
+					{
+						_billboard.enabled = false;
+					}
+					_leftRotation = base.transform.rotation * Quaternion.Euler(0f, 0f, 0f - _shakeAmount);
+					_rightRotation = base.transform.rotation * Quaternion.Euler(0f, 0f, _shakeAmount);
+					_centerRotation = base.transform.rotation;
+					_tinyTimer = _tinyTime;
+				}
+			}
+			else
+			{
+				if (_shakesRemaining <= 0)
+				{
+					_shaking = false;
+					// Billboard is turned off while rotating so it does not overwrite the shake
+					// rotation.
+					_billboard.enabled = true;
+					_shakesInCycle = Random.Range(2, 6);
+					_shakesRemaining = _shakesInCycle;
+					_totalShakeCycles++;
+					break;
+				}
+				_tinyTimer -= Time.deltaTime;
+				float t = 1f - _tinyTimer / _tinyTime;
+				Quaternion b = _centerRotation;
+				Quaternion a = _centerRotation;
+				// Adding the cycle count flips which side the swing starts on in each new cycle.
+				if ((_shakesRemaining + _totalShakeCycles) % 2 != 0)
+				{
+					a = _leftRotation;
+					b = _rightRotation;
+				}
+				else
+				{
+					b = _leftRotation;
+					a = _rightRotation;
+				}
+				// The first swing of a cycle starts from the resting rotation and the last one
+				// ends there, so the egg never snaps at the ends of a cycle.
+				if (_shakesRemaining == _shakesInCycle)
+				{
+					b = _centerRotation;
+				}
+				else if (_shakesRemaining == 1)
+				{
+					a = _centerRotation;
+				}
+				base.transform.rotation = Quaternion.Lerp(b, a, t);
+				if (_tinyTimer <= 0f)
+				{
+					_shakesRemaining--;
+					_tinyTimer = _tinyTime;
+				}
+			}
+			break;
+		case EggState.Hatching:
+			if (_hatchTime > 0f)
+			{
+				_hatchTime -= Time.deltaTime;
+				break;
+			}
+			state = EggState.HatchFinished;
+			Object.Destroy(eggEffectBounds);
+			foreach (Line topLine in _topLines)
+			{
+				topLine.Die(LineDeaths.None, new Color(0f, 0.3f, 0f), 2f);
+			}
+			foreach (Line bottomLine in _bottomLines)
+			{
+				bottomLine.Die(LineDeaths.None, new Color(0f, 0.3f, 0f), 2f);
+			}
+			KillFills();
+			break;
+		case EggState.Eatting:
+			// The delay passed to Eat counts down before the lines start moving, and the animation
+			// starts only once.
+			if (_eggEatCounter > 0f)
+			{
+				_eggEatCounter -= Time.deltaTime;
+			}
+			else if (!_eatAnimationStarted)
+			{
+				_eatAnimationStarted = true;
+				StartEatAnimation();
+			}
+			break;
+		}
+	}
+
+	public void KillFills()
+	{
+		if (topFill != null)
+		{
+			topFill.Die(LineDeaths.Melt, EpicColors.LightGreen);
+		}
+		if (bottomFill != null)
+		{
+			bottomFill.Die(LineDeaths.Melt, EpicColors.LightGreen);
+		}
+	}
+
+	public override void UpdateLines()
+	{
+		if (topFill != null)
+		{
+			topFill.Update();
+			if (_hatchSplit)
+			{
+				Graphics.DrawMesh(topFill.mesh, topObject.transform.localToWorldMatrix, topFill.material, base.gameObject.layer);
+			}
+			else
+			{
+				Graphics.DrawMesh(topFill.mesh, base.transform.localToWorldMatrix, topFill.material, base.gameObject.layer);
+			}
+		}
+		if (bottomFill != null)
+		{
+			bottomFill.Update();
+			Graphics.DrawMesh(bottomFill.mesh, base.transform.localToWorldMatrix, bottomFill.material, base.gameObject.layer);
+		}
+		if (_hatchSplit)
+		{
+			for (int i = 0; i < _topLines.Count; i++)
+			{
+				Line line = _topLines[i];
+				line.Update();
+				if (line.dead)
+				{
+					_topLinesToRemove.Add(line);
+				}
+				if ((bool)(Object)materialOverride)
+				{
+					Graphics.DrawMesh(line.mesh, topObject.transform.localToWorldMatrix, materialOverride, base.gameObject.layer);
+				}
+				else
+				{
+					Graphics.DrawMesh(line.mesh, topObject.transform.localToWorldMatrix, line.material, base.gameObject.layer);
+				}
+			}
+			for (int j = 0; j < _bottomLines.Count; j++)
+			{
+				Line line2 = _bottomLines[j];
+				line2.Update();
+				if (line2.dead)
+				{
+					_bottomLinesToRemove.Add(line2);
+				}
+				if ((bool)(Object)materialOverride)
+				{
+					Graphics.DrawMesh(line2.mesh, base.transform.localToWorldMatrix, materialOverride, base.gameObject.layer);
+				}
+				else
+				{
+					Graphics.DrawMesh(line2.mesh, base.transform.localToWorldMatrix, line2.material, base.gameObject.layer);
+				}
+			}
+			for (int k = 0; k < _topLinesToRemove.Count; k++)
+			{
+				Line item = _topLinesToRemove[k];
+				_topLines.Remove(item);
+			}
+			for (int l = 0; l < _bottomLinesToRemove.Count; l++)
+			{
+				Line item2 = _bottomLinesToRemove[l];
+				_bottomLines.Remove(item2);
+			}
+			_topLinesToRemove.Clear();
+			_bottomLinesToRemove.Clear();
+			if (_topLines.Count <= 0 && _bottomLines.Count <= 0)
+			{
+				destroy = true;
+			}
+			if (!drawn)
+			{
+				drawn = true;
+			}
+		}
+		else
+		{
+			base.UpdateLines();
+		}
+	}
+
+	public override void Remove()
+	{
+		Object.Destroy(topObject);
+		base.Remove();
+	}
+
+	public void CreateFillMeshes()
+	{
+		List<Vector3> list = new List<Vector3>();
+		
+		foreach (Line line in lines)
+		{
+			foreach (Vector3 abstractPoint in line.abstractPoints)
+			{
+				list.Add(abstractPoint);
+			}
+		}
+		
+		list.Sort(DrawingUtilities.SortVector3);
+		
+		// With fewer than 4 points there is nothing left after taking the two ends off, so no fill
+		// is built.
+		if (list.Count < 4)
+		{
+			return;
+		}
+		
+		Vector3 a = list[0];
+		list.RemoveAt(0);
+		Vector3 c = list[list.Count - 1];
+		list.RemoveAt(list.Count - 1);
+		
+		List<Vector3> list2 = new List<Vector3>();
+		List<Vector3> list3 = new List<Vector3>();
+		
+		foreach (Vector3 item in list)
+		{
+			// Sign of the cross product tells which side of the line from the leftmost point a to
+			// the rightmost point c each point lies on, splitting the outline into two chains.
+			float num = (a.x - item.x) * (c.y - item.y) - (c.x - item.x) * (a.y - item.y);
+			if (num < 0f)
+			{
+				list2.Add(item);
+			}
+			else
+			{
+				list3.Add(item);
+			}
+		}
+		
+		list.Clear();
+		
+		List<Vector3> list4 = new List<Vector3>();
+		list2.Add(c);
+		list4.Add(a);
+		
+		// Monotone-chain hull pass: a point is dropped while the last three points fail to turn
+		// the required way, so list4 ends as one convex chain from a to c.
+		while (list2.Count != 0)
+		{
+			list4.Add(list2[0]);
+			list2.RemoveAt(0);
+			while (list4.Count >= 3)
+			{
+				int index = list4.Count - 1;
+				Vector2 vector = list4[index];
+				Vector2 vector2 = list4[index - 1];
+				Vector2 vector3 = list4[index - 2];
+				if ((vector3.x - vector2.x) * (vector.y - vector2.y) - (vector.x - vector2.x) * (vector3.y - vector2.y) < 0f)
+				{
+					break;
+				}
+				list4.RemoveAt(index - 1);
+			}
+		}
+		
+		List<Vector3> list5 = new List<Vector3>();
+		list3.Add(c);
+		list5.Add(a);
+		
+		// Same hull pass for the other chain with the opposite turn test, so list5 ends convex on
+		// the other side.
+		while (list3.Count != 0)
+		{
+			list5.Add(list3[0]);
+			list3.RemoveAt(0);
+			while (list5.Count >= 3)
+			{
+				int index2 = list5.Count - 1;
+				Vector2 vector4 = list5[index2];
+				Vector2 vector5 = list5[index2 - 1];
+				Vector2 vector6 = list5[index2 - 2];
+				if ((vector6.x - vector5.x) * (vector4.y - vector5.y) - (vector4.x - vector5.x) * (vector6.y - vector5.y) > 0f)
+				{
+					break;
+				}
+				list5.RemoveAt(index2 - 1);
+			}
+		}
+		
+		// When the end points differ in height by more than 0.25, the chains are rebalanced around
+		// the mid-height so list5 holds the upper points and list4 the lower.
+		float num2 = a.y - c.y;
+		
+		if (Mathf.Abs(num2) > 0.25f)
+		{
+			float num3 = yMax - height / 2f;
+			
+			if (num2 > 0f)
+			{
+				list5.Reverse();
+			}
+			else
+			{
+				list4.Reverse();
+			}
+			
+			// The decrement and increment cancel, so the index stays at 0 while items are taken
+			// from the front; each chain keeps more than 3 points.
+			for (int num4 = 0; num4 < list5.Count && (list5.Count > 3 && list5[num4].y < num3); num4--, num4++)
+			{
+				list4.Add(list5[num4]);
+				list5.RemoveAt(num4);
+			}
+			
+			for (int num5 = 0; num5 < list4.Count && (list4.Count > 3 && list4[num5].y > num3); num5--, num5++)
+			{
+				list5.Add(list4[num5]);
+				list4.RemoveAt(num5);
+			}
+			if (num2 > 0f)
+			{
+				list5.Reverse();
+			}
+			else
+			{
+				list4.Reverse();
+			}
+		}
+		
+		a = list4[0];
+		c = list4[list4.Count - 1];
+		
+		// Tangent of the camera pitch gives the z offset for a point's height, so the fill sits on
+		// the same tilted plane as the drawing.
+		float num6 = Mathf.Tan(mainCamera.transform.rotation.eulerAngles.x * ((float)System.Math.PI / 180f));
+		
+		// Eleven points on the a-to-c seam, with every second one raised by a random amount, give
+		// both halves the same jagged crack edge.
+		for (int num7 = 1; num7 < 12; num7++)
+		{
+			Vector3 vector7 = Vector3.Lerp(c, a, (float)num7 / (float)12);
+			if (num7 % 2 == 0)
+			{
+				vector7.y += Random.Range(height / 6f, height / 8f);
+				vector7.z = vector7.y * num6;
+			}
+			list5.Add(vector7);
+			list4.Add(vector7);
+		}
+		
+		// Each half's fan centre sits a third of the height in from its edge, for example with
+		// height 3 the top centre is 1 below yMax.
+		Vector3 center = default(Vector3);
+		Vector3 center2 = default(Vector3);
+		center.x = (center2.x = a.x + (c.x - a.x) / 2f);
+		center.y = yMax - height * 0.33f;
+		center2.y = yMin + height * 0.33f;
+		center.z = center.y * num6;
+		center2.z = center2.y * num6;
+		Vector3 zOffset = new Vector3(0f, 0f, 0.25f);
+		topFill = new DrawingMesh();
+		topFill.SetMesh(DrawingUtilities.MeshFromPoints(center, list5, zOffset), base.transform);
+		topFill.material = fillMaterial;
+		bottomFill = new DrawingMesh();
+		bottomFill.SetMesh(DrawingUtilities.MeshFromPoints(center2, list4, zOffset), base.transform);
+		bottomFill.material = fillMaterial;
+	}
+
+	public void SetupHatching()
+	{
+		_topLines = new List<Line>();
+		_topLinesToRemove = new List<Line>();
+		_bottomLines = new List<Line>();
+		_bottomLinesToRemove = new List<Line>();
+		List<List<Vector3>> list = new List<List<Vector3>>();
+		List<List<Vector3>> list2 = new List<List<Vector3>>();
+		// Lines wholly above or below the mid-height go straight to one half; lines crossing it
+		// are cut into runs of points on each side, each run becoming a new line.
+		float num = yMax - height / 2f;
+		for (int num2 = 0; num2 < lines.Count; num2++)
+		{
+			Line line = lines[num2];
+			if (line.meshBounds2d.yMin > num)
+			{
+				_topLines.Add(line);
+				continue;
+			}
+			if (line.meshBounds2d.yMax < num)
+			{
+				_bottomLines.Add(line);
+				continue;
+			}
+			list.Clear();
+			list2.Clear();
+			list.Add(new List<Vector3>());
+			List<Vector3> list3 = list[list.Count - 1];
+			list2.Add(new List<Vector3>());
+			List<Vector3> list4 = list2[list2.Count - 1];
+			bool flag = line.abstractPoints[0].y > num;
+			foreach (Vector3 abstractPoint in line.abstractPoints)
+			{
+				if (abstractPoint.y > num)
+				{
+					// A new run starts only when the side changes after points were already
+					// collected, so runs never begin empty.
+					if (!flag && list3.Count > 0)
+					{
+						list.Add(new List<Vector3>());
+						list3 = list[list.Count - 1];
+					}
+					list3.Add(abstractPoint);
+					flag = true;
+				}
+				else
+				{
+					if (flag && list4.Count > 0)
+					{
+						list2.Add(new List<Vector3>());
+						list4 = list2[list2.Count - 1];
+					}
+					list4.Add(abstractPoint);
+					flag = false;
+				}
+			}
+			for (int j = 0; j < list.Count; j++)
+			{
+				line = new Line(_lineShader, _lineColor, thickness, _lineMeshType, base.transform);
+				line.zIndex = _zIndex;
+				line.LoadVector3List(list[j]);
+				line.Complete();
+				_topLines.Add(line);
+			}
+			for (int k = 0; k < list2.Count; k++)
+			{
+				line = new Line(_lineShader, _lineColor, thickness, _lineMeshType, base.transform);
+				line.zIndex = _zIndex;
+				line.LoadVector3List(list2[k]);
+				line.Complete();
+				_bottomLines.Add(line);
+			}
+		}
+		topObject = new GameObject();
+		topObject.name = "EggTop";
+		topObject.transform.position = base.transform.position;
+		topObject.transform.rotation = base.transform.rotation;
+		topObject.transform.localScale = base.transform.localScale;
+		// The top half gets its own body with an upward, backward impulse and a random sideways
+		// push of -12 to 11, so it flies off the egg.
+		BoxCollider boxCollider = topObject.AddComponent<BoxCollider>();
+		Vector3 vector = new Vector3(0f, height / 2f, 1f);
+		boxCollider.center = vector;
+		boxCollider.size = new Vector3(1f, 1f, 0.25f);
+		Rigidbody rigidbody = topObject.AddComponent<Rigidbody>();
+		rigidbody.useGravity = true;
+		rigidbody.AddForce((float)Random.Range(-12, 12), 9f, -9f, ForceMode.Impulse);
+		
+		hatchType = HatchType.Bird;
+		
+		switch (hatchType)
+		{
+		case HatchType.Bird:
+			explosion = true;
+			Debug.Log("boom");
+			break;
+		case HatchType.FatBird:
+			Player.instance.Die(DamageSource.Evil);
+			break;
+		case HatchType.BlueDragon:
+			Player.instance.Die(DamageSource.Evil);
+			nest.BurnUp();
+			break;
+		case HatchType.RedDragon:
+			Player.instance.Die(DamageSource.Evil);
+			break;
+		}
+		// From here UpdateLines draws the top lines with topObject's transform, and the egg is
+		// marked for destroy once both halves' lines are all dead.
+		_hatchSplit = true;
+		lines.Clear();
+	}
+}
