@@ -275,7 +275,7 @@ public class IceDrawing : WorldDrawing
 			_inputPoint = mainCamera.ScreenToWorldPoint(Input.mousePosition);
 			return true;
 		}
-		if (hitInfo.collider.gameObject.layer == LayerMaskConstants.NoDraw)
+		if (hitInfo.collider.gameObject.layer == LayerConstants.NoDraw)
 		{
 			return false;
 		}

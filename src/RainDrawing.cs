@@ -47,9 +47,8 @@ public class RainDrawing : WorldDrawing
 
     public override Drawing NewDrawingOfThisType()
     {
-        // A finished rain sketch spawns an IceDrawing rather than another RainDrawing.
-        IceDrawing newDrawing = new GameObject().AddComponent<IceDrawing>();
-        newDrawing.gameObject.name = "ice";
+        RainDrawing newDrawing = new GameObject().AddComponent<RainDrawing>();
+        newDrawing.gameObject.name = "rain";
         return newDrawing;
     }
 
@@ -298,7 +297,7 @@ public class RainDrawing : WorldDrawing
             _inputPoint = mainCamera.ScreenToWorldPoint(Input.mousePosition);
             result = true;
         }
-        else if (hit.collider.gameObject.layer == LayerMaskConstants.NoDraw)
+        else if (hit.collider.gameObject.layer == LayerConstants.NoDraw)
         {
             result = false;
         }

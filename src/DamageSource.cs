@@ -1,0 +1,7 @@
+/// <summary>
+/// What killed the player.
+/// </summary>
+public enum DamageSource
+{
+	Evil
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// How a drawing splits its lines.
+/// </summary>
+public enum DrawingSplitMode
+{
+	None
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// A nest an egg can lie in.
+/// </summary>
+public class Nest : MonoBehaviour
+{
+	public bool occupied;
+
+	public void BurnUp()
+	{
+		Object.Destroy(base.gameObject);
+	}
+}

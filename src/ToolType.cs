@@ -1,0 +1,8 @@
+/// <summary>
+/// The tools a ToolDrawing can be.
+/// </summary>
+public enum ToolType
+{
+	Key,
+	Pickaxe
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A drawing put on the world.
+/// </summary>
+public abstract class WorldDrawing : Drawing
+{
+}
