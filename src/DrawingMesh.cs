@@ -32,6 +32,11 @@ public class DrawingMesh
 
 	private Vector3[] _startVertices;
 
+	/// <summary>
+	/// The lowest vertex height when the death began, where Melt sinks the vertices.
+	/// </summary>
+	private float _lowest;
+
 	public void SetMesh(Mesh mesh, Transform parent)
 	{
 		this.mesh = mesh;
@@ -49,6 +54,11 @@ public class DrawingMesh
 		_deathCounter = 0f;
 		_deathPoint = _parent.InverseTransformPoint(point);
 		_startVertices = (Vector3[])mesh.vertices.Clone();
+		_lowest = float.MaxValue;
+		foreach (Vector3 vertex in _startVertices)
+		{
+			_lowest = Mathf.Min(_lowest, vertex.y);
+		}
 	}
 
 	public void Update()
@@ -64,11 +74,6 @@ public class DrawingMesh
 			material.color = Color.Lerp(_startColor, _deathColor.Value, t);
 		}
 		float progress = Mathf.Pow(t, _ease);
-		float lowest = float.MaxValue;
-		foreach (Vector3 vertex in _startVertices)
-		{
-			lowest = Mathf.Min(lowest, vertex.y);
-		}
 		Vector3[] vertices = new Vector3[_startVertices.Length];
 		for (int i = 0; i < vertices.Length; i++)
 		{
@@ -79,7 +84,7 @@ public class DrawingMesh
 			}
 			else if (_death == LineDeaths.Melt)
 			{
-				vertex.y += (lowest - vertex.y) * progress;
+				vertex.y += (_lowest - vertex.y) * progress;
 			}
 			vertices[i] = vertex;
 		}
