@@ -235,7 +235,10 @@ public class EggDrawing : AdaptiveDrawing
 					_shaking = false;
 					// Billboard is turned off while rotating so it does not overwrite the shake
 					// rotation.
-					_billboard.enabled = true;
+					if ((bool)(Object)_billboard)
+					{
+						_billboard.enabled = true;
+					}
 					_shakesInCycle = Random.Range(2, 6);
 					_shakesRemaining = _shakesInCycle;
 					_totalShakeCycles++;
