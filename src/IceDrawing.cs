@@ -99,7 +99,10 @@ public class IceDrawing : WorldDrawing
 			_currentWaterLine.Complete();
 			// Asks the liquid bounds to refresh partway through the fade so the freeze takes
 			// effect as the mask changes.
-			Liquids.instance.RequestBoundsUpdate(_fadeTime * 0.75f, false);
+			if ((bool)(Object)Liquids.instance)
+			{
+				Liquids.instance.RequestBoundsUpdate(_fadeTime * 0.75f, false);
+			}
 		}
 	}
 
@@ -116,9 +119,19 @@ public class IceDrawing : WorldDrawing
 					// second while the fade runs for _fadeTime.
 					waterMaterial.color = Color.Lerp(waterMaskColor, iceMaskColor, _fadeCounter);
 				}
-				else if ((bool)(Object)Liquids.instance)
+				else
 				{
-					Liquids.instance.RequestBoundsUpdate(0.5f, false);
+					if ((bool)(Object)Liquids.instance)
+					{
+						Liquids.instance.RequestBoundsUpdate(0.5f, false);
+					}
+					_fadingIn = false;
+					lines.Clear();
+					foreach (GameObject steamObject in _destroyOnFade)
+					{
+						Object.Destroy(steamObject);
+					}
+					_destroyOnFade.Clear();
 				}
 			}
 			for (int i = 0; i < _waterLines.Count; i++)

@@ -110,7 +110,10 @@ public class RainDrawing : WorldDrawing
             _currentWaterLine.Complete();
             // The bounds update is delayed by three quarters of the fade time. With a fade time of
             // 1.5, that is 1.125 seconds.
-            Liquids.instance.RequestBoundsUpdate(_fadeTime * 0.75f, false);
+            if (Liquids.instance)
+            {
+                Liquids.instance.RequestBoundsUpdate(_fadeTime * 0.75f, false);
+            }
         }
     }
 

@@ -96,9 +96,9 @@ public class DrawingTests
 		Assert.Equal("egg", next.name);
 		Assert.Empty(next.lines);
 
-		// A stroke too short for a fill still shakes and hatches.
+		// A stroke too short for a fill, on an egg without a Billboard, still shakes and hatches.
 		EggDrawing.explosion = false;
-		Program.BuildScene("egg");
+		Object.Destroy(Program.BuildScene("egg").GetComponent<Billboard>());
 		Program.Stroke(Points(380, 300, 400, 310, 420, 300));
 		EngineLoop.Frame(Program.FrameTime);
 		Assert.Empty(DrawnIn(EpicColors.DarkGray));
@@ -149,7 +149,11 @@ public class DrawingTests
 		Assert.Equal(1, Liquids.instance.boundsUpdates);
 		Program.Run(0.5f);
 		Assert.Equal(Color.red, Assert.Single(Graphics.drawCalls, call => call.layer == IceDrawing.liquidMask).material.color);
-		Assert.Single(ice.lines);
+		Assert.Empty(ice.lines);
+		Assert.Null(GameObject.Find("IceSteam(Clone)"));
+		Assert.True(ice);
+		Program.Run(2f);
+		Assert.Equal(2, Liquids.instance.boundsUpdates);
 	}
 
 	[Fact]
@@ -204,6 +208,20 @@ public class DrawingTests
 		Assert.False(pointless.LoadDrawing(new DrawingData { lines = new List<LineData> { new LineData { points = new List<Vector3Data>() } } }));
 		Assert.True(pointless.completed);
 		Assert.Contains("could not create lines from drawingData", _log.ToString());
+	}
+
+	[Theory]
+	[InlineData("ice")]
+	[InlineData("rain")]
+	public void IceAndRainFreezeWithoutLiquids(string kind)
+	{
+		Drawing drawing = Program.BuildScene(kind);
+		Object.Destroy(Liquids.instance.gameObject);
+		Liquids.instance = null;
+		Program.Stroke(Points(380, 300, 420, 300));
+		EngineLoop.Frame(Program.FrameTime);
+		Assert.True(drawing.completed);
+		Assert.Contains("play IceFreeze", _log.ToString());
 	}
 
 	/// <summary>
