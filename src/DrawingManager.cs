@@ -27,7 +27,7 @@ public class DrawingManager : MonoBehaviour
 
 	private void Update()
 	{
-		if ((bool)(Object)currentDrawing && currentDrawing.completed)
+		if (currentDrawing && currentDrawing.completed)
 		{
 			currentDrawing = currentDrawing.NewDrawingOfThisType();
 		}

@@ -117,7 +117,7 @@ public class EggDrawing : AdaptiveDrawing
 	public override void Complete()
 	{
 		base.Complete();
-		eggEffectBounds = (Object.Instantiate(DrawingManager.instance.eggEffectObject) as GameObject);
+		eggEffectBounds = Instantiate(DrawingManager.instance.eggEffectObject) as GameObject;
 		eggEffectBounds.GetComponent<EggEffect>().egg = this;
 		eggEffectBounds.transform.position = base.transform.position;
 		CreateFillMeshes();
@@ -131,7 +131,7 @@ public class EggDrawing : AdaptiveDrawing
 	{
 		_eatPoint = mouthPoint;
 		state = EggState.Eatting;
-		Object.Destroy(eggEffectBounds);
+		Destroy(eggEffectBounds);
 		_eggEatCounter = delay;
 		_swallowTime = swallowTime;
 	}
@@ -139,7 +139,7 @@ public class EggDrawing : AdaptiveDrawing
 	public void StartEatAnimation()
 	{
 		// Frees the nest so another egg can take it.
-		if ((bool)(Object)nest && nest.occupied)
+		if (nest && nest.occupied)
 		{
 			nest.occupied = false;
 		}
@@ -147,14 +147,14 @@ public class EggDrawing : AdaptiveDrawing
 		{
 			foreach (Line line in lines)
 			{
-				line.Die(LineDeaths.SuckTowardsPoint, default(Color?), _swallowTime, 1f, _eatPoint);
+				line.Die(LineDeaths.SuckTowardsPoint, null, _swallowTime, 1f, _eatPoint);
 			}
 		}
 		if (_topLines != null)
 		{
 			foreach (Line topLine in _topLines)
 			{
-				topLine.Die(LineDeaths.SuckTowardsPoint, default(Color?), _swallowTime, 1f, _eatPoint);
+				topLine.Die(LineDeaths.SuckTowardsPoint, null, _swallowTime, 1f, _eatPoint);
 			}
 		}
 		if (_bottomLines != null)
@@ -166,11 +166,11 @@ public class EggDrawing : AdaptiveDrawing
 		}
 		if (topFill != null)
 		{
-			topFill.Die(LineDeaths.SuckTowardsPoint, default(Color?), _swallowTime, 1f, _eatPoint);
+			topFill.Die(LineDeaths.SuckTowardsPoint, null, _swallowTime, 1f, _eatPoint);
 		}
 		if (bottomFill != null)
 		{
-			bottomFill.Die(LineDeaths.SuckTowardsPoint, default(Color?), _swallowTime, 1f, _eatPoint);
+			bottomFill.Die(LineDeaths.SuckTowardsPoint, null, _swallowTime, 1f, _eatPoint);
 		}
 	}
 
@@ -218,7 +218,7 @@ public class EggDrawing : AdaptiveDrawing
 					_audioSource.PlayOneShot(DrawingManager.instance.EggShakeSound);
 					_shaking = true;
 					_shakeDelay = Random.Range(0.5f, 1f);
-					if ((bool)(Object)_billboard)
+					if (_billboard)
 					{
 						_billboard.enabled = false;
 					}
@@ -235,7 +235,7 @@ public class EggDrawing : AdaptiveDrawing
 					_shaking = false;
 					// Billboard is turned off while rotating so it does not overwrite the shake
 					// rotation.
-					if ((bool)(Object)_billboard)
+					if (_billboard)
 					{
 						_billboard.enabled = true;
 					}
@@ -284,7 +284,7 @@ public class EggDrawing : AdaptiveDrawing
 				break;
 			}
 			state = EggState.HatchFinished;
-			Object.Destroy(eggEffectBounds);
+			Destroy(eggEffectBounds);
 			foreach (Line topLine in _topLines)
 			{
 				topLine.Die(LineDeaths.None, new Color(0f, 0.3f, 0f), 2f);
@@ -352,7 +352,7 @@ public class EggDrawing : AdaptiveDrawing
 				{
 					_topLinesToRemove.Add(line);
 				}
-				if ((bool)(Object)materialOverride)
+				if (materialOverride)
 				{
 					Graphics.DrawMesh(line.mesh, topObject.transform.localToWorldMatrix, materialOverride, base.gameObject.layer);
 				}
@@ -369,7 +369,7 @@ public class EggDrawing : AdaptiveDrawing
 				{
 					_bottomLinesToRemove.Add(line2);
 				}
-				if ((bool)(Object)materialOverride)
+				if (materialOverride)
 				{
 					Graphics.DrawMesh(line2.mesh, base.transform.localToWorldMatrix, materialOverride, base.gameObject.layer);
 				}
@@ -407,7 +407,7 @@ public class EggDrawing : AdaptiveDrawing
 
 	public override void Remove()
 	{
-		Object.Destroy(topObject);
+		Destroy(topObject);
 		base.Remove();
 	}
 
@@ -522,18 +522,17 @@ public class EggDrawing : AdaptiveDrawing
 				list4.Reverse();
 			}
 			
-			// The decrement and increment cancel, so the index stays at 0 while items are taken
-			// from the front; each chain keeps more than 3 points.
-			for (int num4 = 0; num4 < list5.Count && (list5.Count > 3 && list5[num4].y < num3); num4--, num4++)
+			// Points are taken from the front of each chain while it keeps more than 3 points.
+			while (list5.Count > 3 && list5[0].y < num3)
 			{
-				list4.Add(list5[num4]);
-				list5.RemoveAt(num4);
+				list4.Add(list5[0]);
+				list5.RemoveAt(0);
 			}
 			
-			for (int num5 = 0; num5 < list4.Count && (list4.Count > 3 && list4[num5].y > num3); num5--, num5++)
+			while (list4.Count > 3 && list4[0].y > num3)
 			{
-				list5.Add(list4[num5]);
-				list4.RemoveAt(num5);
+				list5.Add(list4[0]);
+				list4.RemoveAt(0);
 			}
 			if (num2 > 0f)
 			{
@@ -550,13 +549,13 @@ public class EggDrawing : AdaptiveDrawing
 		
 		// Tangent of the camera pitch gives the z offset for a point's height, so the fill sits on
 		// the same tilted plane as the drawing.
-		float num6 = Mathf.Tan(mainCamera.transform.rotation.eulerAngles.x * ((float)System.Math.PI / 180f));
+		float num6 = Mathf.Tan(mainCamera.transform.rotation.eulerAngles.x * Mathf.Deg2Rad);
 		
 		// Eleven points on the a-to-c seam, with every second one raised by a random amount, give
 		// both halves the same jagged crack edge.
 		for (int num7 = 1; num7 < 12; num7++)
 		{
-			Vector3 vector7 = Vector3.Lerp(c, a, (float)num7 / (float)12);
+			Vector3 vector7 = Vector3.Lerp(c, a, num7 / 12f);
 			if (num7 % 2 == 0)
 			{
 				vector7.y += Random.Range(height / 6f, height / 8f);
@@ -670,7 +669,7 @@ public class EggDrawing : AdaptiveDrawing
 		boxCollider.size = new Vector3(1f, 1f, 0.25f);
 		Rigidbody rigidbody = topObject.AddComponent<Rigidbody>();
 		rigidbody.useGravity = true;
-		rigidbody.AddForce((float)Random.Range(-12, 12), 9f, -9f, ForceMode.Impulse);
+		rigidbody.AddForce(Random.Range(-12, 12), 9f, -9f, ForceMode.Impulse);
 		
 		hatchType = HatchType.Bird;
 		

@@ -9,6 +9,6 @@ public class Nest : MonoBehaviour
 
 	public void BurnUp()
 	{
-		Object.Destroy(base.gameObject);
+		Destroy(base.gameObject);
 	}
 }

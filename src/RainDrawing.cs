@@ -295,7 +295,7 @@ public class RainDrawing : WorldDrawing
         
         // If the ray hits nothing, the screen position is converted straight to a world point. A
         // hit on a NoDraw object rejects the point.
-        if (!Physics.Raycast(mainCamera.ScreenPointToRay (Input.mousePosition), out hit, 10000, (int)_layerMask))
+        if (!Physics.Raycast(mainCamera.ScreenPointToRay (Input.mousePosition), out hit, 10000, _layerMask))
         {
             _inputPoint = mainCamera.ScreenToWorldPoint(Input.mousePosition);
             result = true;
