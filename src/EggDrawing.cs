@@ -246,30 +246,30 @@ public class EggDrawing : AdaptiveDrawing
 				}
 				_tinyTimer -= Time.deltaTime;
 				float t = 1f - _tinyTimer / _tinyTime;
-				Quaternion b = _centerRotation;
-				Quaternion a = _centerRotation;
+				Quaternion from = _centerRotation;
+				Quaternion to = _centerRotation;
 				// Adding the cycle count flips which side the swing starts on in each new cycle.
 				if ((_shakesRemaining + _totalShakeCycles) % 2 != 0)
 				{
-					a = _leftRotation;
-					b = _rightRotation;
+					to = _leftRotation;
+					from = _rightRotation;
 				}
 				else
 				{
-					b = _leftRotation;
-					a = _rightRotation;
+					from = _leftRotation;
+					to = _rightRotation;
 				}
 				// The first swing of a cycle starts from the resting rotation and the last one
 				// ends there, so the egg never snaps at the ends of a cycle.
 				if (_shakesRemaining == _shakesInCycle)
 				{
-					b = _centerRotation;
+					from = _centerRotation;
 				}
 				else if (_shakesRemaining == 1)
 				{
-					a = _centerRotation;
+					to = _centerRotation;
 				}
-				base.transform.rotation = Quaternion.Lerp(b, a, t);
+				base.transform.rotation = Quaternion.Lerp(from, to, t);
 				if (_tinyTimer <= 0f)
 				{
 					_shakesRemaining--;
@@ -363,30 +363,30 @@ public class EggDrawing : AdaptiveDrawing
 			}
 			for (int j = 0; j < _bottomLines.Count; j++)
 			{
-				Line line2 = _bottomLines[j];
-				line2.Update();
-				if (line2.dead)
+				Line line = _bottomLines[j];
+				line.Update();
+				if (line.dead)
 				{
-					_bottomLinesToRemove.Add(line2);
+					_bottomLinesToRemove.Add(line);
 				}
 				if (materialOverride)
 				{
-					Graphics.DrawMesh(line2.mesh, base.transform.localToWorldMatrix, materialOverride, base.gameObject.layer);
+					Graphics.DrawMesh(line.mesh, base.transform.localToWorldMatrix, materialOverride, base.gameObject.layer);
 				}
 				else
 				{
-					Graphics.DrawMesh(line2.mesh, base.transform.localToWorldMatrix, line2.material, base.gameObject.layer);
+					Graphics.DrawMesh(line.mesh, base.transform.localToWorldMatrix, line.material, base.gameObject.layer);
 				}
 			}
 			for (int k = 0; k < _topLinesToRemove.Count; k++)
 			{
-				Line item = _topLinesToRemove[k];
-				_topLines.Remove(item);
+				Line line = _topLinesToRemove[k];
+				_topLines.Remove(line);
 			}
 			for (int l = 0; l < _bottomLinesToRemove.Count; l++)
 			{
-				Line item2 = _bottomLinesToRemove[l];
-				_bottomLines.Remove(item2);
+				Line line = _bottomLinesToRemove[l];
+				_bottomLines.Remove(line);
 			}
 			_topLinesToRemove.Clear();
 			_bottomLinesToRemove.Clear();
@@ -413,173 +413,173 @@ public class EggDrawing : AdaptiveDrawing
 
 	public void CreateFillMeshes()
 	{
-		List<Vector3> list = new List<Vector3>();
+		List<Vector3> points = new List<Vector3>();
 		
 		foreach (Line line in lines)
 		{
 			foreach (Vector3 abstractPoint in line.abstractPoints)
 			{
-				list.Add(abstractPoint);
+				points.Add(abstractPoint);
 			}
 		}
 		
-		list.Sort(DrawingUtilities.SortVector3);
+		points.Sort(DrawingUtilities.SortVector3);
 		
 		// With fewer than 4 points there is nothing left after taking the two ends off, so no fill
 		// is built.
-		if (list.Count < 4)
+		if (points.Count < 4)
 		{
 			return;
 		}
 		
-		Vector3 a = list[0];
-		list.RemoveAt(0);
-		Vector3 c = list[list.Count - 1];
-		list.RemoveAt(list.Count - 1);
+		Vector3 a = points[0];
+		points.RemoveAt(0);
+		Vector3 c = points[points.Count - 1];
+		points.RemoveAt(points.Count - 1);
 		
-		List<Vector3> list2 = new List<Vector3>();
-		List<Vector3> list3 = new List<Vector3>();
+		List<Vector3> bottomPoints = new List<Vector3>();
+		List<Vector3> topPoints = new List<Vector3>();
 		
-		foreach (Vector3 item in list)
+		foreach (Vector3 item in points)
 		{
 			// Sign of the cross product tells which side of the line from the leftmost point a to
 			// the rightmost point c each point lies on, splitting the outline into two chains.
-			float num = (a.x - item.x) * (c.y - item.y) - (c.x - item.x) * (a.y - item.y);
-			if (num < 0f)
+			float side = (a.x - item.x) * (c.y - item.y) - (c.x - item.x) * (a.y - item.y);
+			if (side < 0f)
 			{
-				list2.Add(item);
+				bottomPoints.Add(item);
 			}
 			else
 			{
-				list3.Add(item);
+				topPoints.Add(item);
 			}
 		}
 		
-		list.Clear();
+		points.Clear();
 		
-		List<Vector3> list4 = new List<Vector3>();
-		list2.Add(c);
-		list4.Add(a);
+		List<Vector3> bottomOutline = new List<Vector3>();
+		bottomPoints.Add(c);
+		bottomOutline.Add(a);
 		
 		// Monotone-chain hull pass: a point is dropped while the last three points fail to turn
-		// the required way, so list4 ends as one convex chain from a to c.
-		while (list2.Count != 0)
+		// the required way, so bottomOutline ends as one convex chain from a to c.
+		while (bottomPoints.Count != 0)
 		{
-			list4.Add(list2[0]);
-			list2.RemoveAt(0);
-			while (list4.Count >= 3)
+			bottomOutline.Add(bottomPoints[0]);
+			bottomPoints.RemoveAt(0);
+			while (bottomOutline.Count >= 3)
 			{
-				int index = list4.Count - 1;
-				Vector2 vector = list4[index];
-				Vector2 vector2 = list4[index - 1];
-				Vector2 vector3 = list4[index - 2];
-				if ((vector3.x - vector2.x) * (vector.y - vector2.y) - (vector.x - vector2.x) * (vector3.y - vector2.y) < 0f)
+				int index = bottomOutline.Count - 1;
+				Vector2 newest = bottomOutline[index];
+				Vector2 middle = bottomOutline[index - 1];
+				Vector2 oldest = bottomOutline[index - 2];
+				if ((oldest.x - middle.x) * (newest.y - middle.y) - (newest.x - middle.x) * (oldest.y - middle.y) < 0f)
 				{
 					break;
 				}
-				list4.RemoveAt(index - 1);
+				bottomOutline.RemoveAt(index - 1);
 			}
 		}
 		
-		List<Vector3> list5 = new List<Vector3>();
-		list3.Add(c);
-		list5.Add(a);
+		List<Vector3> topOutline = new List<Vector3>();
+		topPoints.Add(c);
+		topOutline.Add(a);
 		
-		// Same hull pass for the other chain with the opposite turn test, so list5 ends convex on
-		// the other side.
-		while (list3.Count != 0)
+		// Same hull pass for the other chain with the opposite turn test, so topOutline ends convex
+		// on the other side.
+		while (topPoints.Count != 0)
 		{
-			list5.Add(list3[0]);
-			list3.RemoveAt(0);
-			while (list5.Count >= 3)
+			topOutline.Add(topPoints[0]);
+			topPoints.RemoveAt(0);
+			while (topOutline.Count >= 3)
 			{
-				int index2 = list5.Count - 1;
-				Vector2 vector4 = list5[index2];
-				Vector2 vector5 = list5[index2 - 1];
-				Vector2 vector6 = list5[index2 - 2];
-				if ((vector6.x - vector5.x) * (vector4.y - vector5.y) - (vector4.x - vector5.x) * (vector6.y - vector5.y) > 0f)
+				int index = topOutline.Count - 1;
+				Vector2 newest = topOutline[index];
+				Vector2 middle = topOutline[index - 1];
+				Vector2 oldest = topOutline[index - 2];
+				if ((oldest.x - middle.x) * (newest.y - middle.y) - (newest.x - middle.x) * (oldest.y - middle.y) > 0f)
 				{
 					break;
 				}
-				list5.RemoveAt(index2 - 1);
+				topOutline.RemoveAt(index - 1);
 			}
 		}
 		
 		// When the end points differ in height by more than 0.25, the chains are rebalanced around
-		// the mid-height so list5 holds the upper points and list4 the lower.
-		float num2 = a.y - c.y;
+		// the mid-height so topOutline holds the upper points and bottomOutline the lower.
+		float endHeightDifference = a.y - c.y;
 		
-		if (Mathf.Abs(num2) > 0.25f)
+		if (Mathf.Abs(endHeightDifference) > 0.25f)
 		{
-			float num3 = yMax - height / 2f;
+			float midHeight = yMax - height / 2f;
 			
-			if (num2 > 0f)
+			if (endHeightDifference > 0f)
 			{
-				list5.Reverse();
+				topOutline.Reverse();
 			}
 			else
 			{
-				list4.Reverse();
+				bottomOutline.Reverse();
 			}
 			
 			// Points are taken from the front of each chain while it keeps more than 3 points.
-			while (list5.Count > 3 && list5[0].y < num3)
+			while (topOutline.Count > 3 && topOutline[0].y < midHeight)
 			{
-				list4.Add(list5[0]);
-				list5.RemoveAt(0);
+				bottomOutline.Add(topOutline[0]);
+				topOutline.RemoveAt(0);
 			}
 			
-			while (list4.Count > 3 && list4[0].y > num3)
+			while (bottomOutline.Count > 3 && bottomOutline[0].y > midHeight)
 			{
-				list5.Add(list4[0]);
-				list4.RemoveAt(0);
+				topOutline.Add(bottomOutline[0]);
+				bottomOutline.RemoveAt(0);
 			}
-			if (num2 > 0f)
+			if (endHeightDifference > 0f)
 			{
-				list5.Reverse();
+				topOutline.Reverse();
 			}
 			else
 			{
-				list4.Reverse();
+				bottomOutline.Reverse();
 			}
 		}
 		
-		a = list4[0];
-		c = list4[list4.Count - 1];
+		a = bottomOutline[0];
+		c = bottomOutline[bottomOutline.Count - 1];
 		
 		// Tangent of the camera pitch gives the z offset for a point's height, so the fill sits on
 		// the same tilted plane as the drawing.
-		float num6 = Mathf.Tan(mainCamera.transform.rotation.eulerAngles.x * Mathf.Deg2Rad);
+		float zPerHeight = Mathf.Tan(mainCamera.transform.rotation.eulerAngles.x * Mathf.Deg2Rad);
 		
 		// Eleven points on the a-to-c seam, with every second one raised by a random amount, give
 		// both halves the same jagged crack edge.
-		for (int num7 = 1; num7 < 12; num7++)
+		for (int i = 1; i < 12; i++)
 		{
-			Vector3 vector7 = Vector3.Lerp(c, a, num7 / 12f);
-			if (num7 % 2 == 0)
+			Vector3 seamPoint = Vector3.Lerp(c, a, i / 12f);
+			if (i % 2 == 0)
 			{
-				vector7.y += Random.Range(height / 6f, height / 8f);
-				vector7.z = vector7.y * num6;
+				seamPoint.y += Random.Range(height / 6f, height / 8f);
+				seamPoint.z = seamPoint.y * zPerHeight;
 			}
-			list5.Add(vector7);
-			list4.Add(vector7);
+			topOutline.Add(seamPoint);
+			bottomOutline.Add(seamPoint);
 		}
 		
 		// Each half's fan centre sits a third of the height in from its edge, for example with
 		// height 3 the top centre is 1 below yMax.
-		Vector3 center = default(Vector3);
-		Vector3 center2 = default(Vector3);
-		center.x = (center2.x = a.x + (c.x - a.x) / 2f);
-		center.y = yMax - height * 0.33f;
-		center2.y = yMin + height * 0.33f;
-		center.z = center.y * num6;
-		center2.z = center2.y * num6;
+		Vector3 topCenter = default(Vector3);
+		Vector3 bottomCenter = default(Vector3);
+		topCenter.x = (bottomCenter.x = a.x + (c.x - a.x) / 2f);
+		topCenter.y = yMax - height * 0.33f;
+		bottomCenter.y = yMin + height * 0.33f;
+		topCenter.z = topCenter.y * zPerHeight;
+		bottomCenter.z = bottomCenter.y * zPerHeight;
 		Vector3 zOffset = new Vector3(0f, 0f, 0.25f);
 		topFill = new DrawingMesh();
-		topFill.SetMesh(DrawingUtilities.MeshFromPoints(center, list5, zOffset), base.transform);
+		topFill.SetMesh(DrawingUtilities.MeshFromPoints(topCenter, topOutline, zOffset), base.transform);
 		topFill.material = fillMaterial;
 		bottomFill = new DrawingMesh();
-		bottomFill.SetMesh(DrawingUtilities.MeshFromPoints(center2, list4, zOffset), base.transform);
+		bottomFill.SetMesh(DrawingUtilities.MeshFromPoints(bottomCenter, bottomOutline, zOffset), base.transform);
 		bottomFill.material = fillMaterial;
 	}
 
@@ -589,69 +589,69 @@ public class EggDrawing : AdaptiveDrawing
 		_topLinesToRemove = new List<Line>();
 		_bottomLines = new List<Line>();
 		_bottomLinesToRemove = new List<Line>();
-		List<List<Vector3>> list = new List<List<Vector3>>();
-		List<List<Vector3>> list2 = new List<List<Vector3>>();
+		List<List<Vector3>> topRuns = new List<List<Vector3>>();
+		List<List<Vector3>> bottomRuns = new List<List<Vector3>>();
 		// Lines wholly above or below the mid-height go straight to one half; lines crossing it
 		// are cut into runs of points on each side, each run becoming a new line.
-		float num = yMax - height / 2f;
-		for (int num2 = 0; num2 < lines.Count; num2++)
+		float midHeight = yMax - height / 2f;
+		for (int i = 0; i < lines.Count; i++)
 		{
-			Line line = lines[num2];
-			if (line.meshBounds2d.yMin > num)
+			Line line = lines[i];
+			if (line.meshBounds2d.yMin > midHeight)
 			{
 				_topLines.Add(line);
 				continue;
 			}
-			if (line.meshBounds2d.yMax < num)
+			if (line.meshBounds2d.yMax < midHeight)
 			{
 				_bottomLines.Add(line);
 				continue;
 			}
-			list.Clear();
-			list2.Clear();
-			list.Add(new List<Vector3>());
-			List<Vector3> list3 = list[list.Count - 1];
-			list2.Add(new List<Vector3>());
-			List<Vector3> list4 = list2[list2.Count - 1];
-			bool flag = line.abstractPoints[0].y > num;
+			topRuns.Clear();
+			bottomRuns.Clear();
+			topRuns.Add(new List<Vector3>());
+			List<Vector3> topRun = topRuns[topRuns.Count - 1];
+			bottomRuns.Add(new List<Vector3>());
+			List<Vector3> bottomRun = bottomRuns[bottomRuns.Count - 1];
+			bool wasAbove = line.abstractPoints[0].y > midHeight;
 			foreach (Vector3 abstractPoint in line.abstractPoints)
 			{
-				if (abstractPoint.y > num)
+				if (abstractPoint.y > midHeight)
 				{
 					// A new run starts only when the side changes after points were already
 					// collected, so runs never begin empty.
-					if (!flag && list3.Count > 0)
+					if (!wasAbove && topRun.Count > 0)
 					{
-						list.Add(new List<Vector3>());
-						list3 = list[list.Count - 1];
+						topRuns.Add(new List<Vector3>());
+						topRun = topRuns[topRuns.Count - 1];
 					}
-					list3.Add(abstractPoint);
-					flag = true;
+					topRun.Add(abstractPoint);
+					wasAbove = true;
 				}
 				else
 				{
-					if (flag && list4.Count > 0)
+					if (wasAbove && bottomRun.Count > 0)
 					{
-						list2.Add(new List<Vector3>());
-						list4 = list2[list2.Count - 1];
+						bottomRuns.Add(new List<Vector3>());
+						bottomRun = bottomRuns[bottomRuns.Count - 1];
 					}
-					list4.Add(abstractPoint);
-					flag = false;
+					bottomRun.Add(abstractPoint);
+					wasAbove = false;
 				}
 			}
-			for (int j = 0; j < list.Count; j++)
+			for (int j = 0; j < topRuns.Count; j++)
 			{
 				line = new Line(_lineShader, _lineColor, thickness, _lineMeshType, base.transform);
 				line.zIndex = _zIndex;
-				line.LoadVector3List(list[j]);
+				line.LoadVector3List(topRuns[j]);
 				line.Complete();
 				_topLines.Add(line);
 			}
-			for (int k = 0; k < list2.Count; k++)
+			for (int k = 0; k < bottomRuns.Count; k++)
 			{
 				line = new Line(_lineShader, _lineColor, thickness, _lineMeshType, base.transform);
 				line.zIndex = _zIndex;
-				line.LoadVector3List(list2[k]);
+				line.LoadVector3List(bottomRuns[k]);
 				line.Complete();
 				_bottomLines.Add(line);
 			}
