@@ -145,7 +145,7 @@ public abstract class Drawing : MonoBehaviour
 
 	public virtual void Remove()
 	{
-		Object.Destroy(base.gameObject);
+		Destroy(base.gameObject);
 	}
 
 	public virtual DrawingData GetDrawingData()
@@ -158,14 +158,14 @@ public abstract class Drawing : MonoBehaviour
 		result.lines = new List<LineData>();
 		foreach (Line line in lines)
 		{
-			LineData item = default(LineData);
-			item.points = line.abstractPoints.ConvertAll(point => point.ToVector3Data());
+			LineData lineData = default(LineData);
+			lineData.points = line.abstractPoints.ConvertAll(point => point.ToVector3Data());
 			Color color = line.material.color;
-			item.simplified = line.simplified;
-			item.zIndex = line.zIndex;
-			item.color = new Vector4Data(color.r, color.g, color.b, color.a);
-			item.thickness = line.thickness;
-			result.lines.Add(item);
+			lineData.simplified = line.simplified;
+			lineData.zIndex = line.zIndex;
+			lineData.color = new Vector4Data(color.r, color.g, color.b, color.a);
+			lineData.thickness = line.thickness;
+			result.lines.Add(lineData);
 		}
 		return result;
 	}

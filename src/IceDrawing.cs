@@ -77,8 +77,8 @@ public class IceDrawing : WorldDrawing
 		}
 		if (_lastInputPoint.HasValue)
 		{
-			Vector3 point = _lastInputPoint.Value;
-			_currentWaterLine.AddSegment(point, _inputPoint);
+			Vector3 lastPoint = _lastInputPoint.Value;
+			_currentWaterLine.AddSegment(lastPoint, _inputPoint);
 		}
 		base.DrawNewLine();
 	}
@@ -99,7 +99,7 @@ public class IceDrawing : WorldDrawing
 			_currentWaterLine.Complete();
 			// Asks the liquid bounds to refresh partway through the fade so the freeze takes
 			// effect as the mask changes.
-			if ((bool)(Object)Liquids.instance)
+			if (Liquids.instance)
 			{
 				Liquids.instance.RequestBoundsUpdate(_fadeTime * 0.75f, false);
 			}
@@ -121,7 +121,7 @@ public class IceDrawing : WorldDrawing
 				}
 				else
 				{
-					if ((bool)(Object)Liquids.instance)
+					if (Liquids.instance)
 					{
 						Liquids.instance.RequestBoundsUpdate(0.5f, false);
 					}
@@ -129,7 +129,7 @@ public class IceDrawing : WorldDrawing
 					lines.Clear();
 					foreach (GameObject steamObject in _destroyOnFade)
 					{
-						Object.Destroy(steamObject);
+						Destroy(steamObject);
 					}
 					_destroyOnFade.Clear();
 				}
@@ -146,8 +146,8 @@ public class IceDrawing : WorldDrawing
 			}
 			for (int j = 0; j < _waterLinesToRemove.Count; j++)
 			{
-				Line item = _waterLinesToRemove[j];
-				_waterLines.Remove(item);
+				Line line = _waterLinesToRemove[j];
+				_waterLines.Remove(line);
 			}
 			_waterLinesToRemove.Clear();
 		}
@@ -177,25 +177,25 @@ public class IceDrawing : WorldDrawing
 
 	public void CheckForSteam()
 	{
-		bool flag = true;
-		Vector3 vector = Vector3.zero;
-		if ((bool)(Object)Liquids.instance)
+		bool frontPoint = true;
+		Vector3 lastPoint = Vector3.zero;
+		if (Liquids.instance)
 		{
 			foreach (Line line in lines)
 			{
 				for (int i = 0; i < line.abstractPoints.Count; i++)
 				{
-					Vector3 vector2 = line.abstractPoints[i];
+					Vector3 point = line.abstractPoints[i];
 					// Steam is spawned at the first ink point and then only at points more than 2
 					// units from the last steam, keeping puffs spread out.
-					if ((flag || Vector3.Distance(vector2, vector) > 2f) && Liquids.instance.IsInk(vector2, 0.7f))
+					if ((frontPoint || Vector3.Distance(point, lastPoint) > 2f) && Liquids.instance.IsInk(point, 0.7f))
 					{
-						flag = false;
-						GameObject steamObject = Object.Instantiate(DrawingManager.instance.iceSteamObject) as GameObject;
+						frontPoint = false;
+						GameObject steamObject = Instantiate(DrawingManager.instance.iceSteamObject) as GameObject;
 						steamObject.transform.parent = base.transform;
-						steamObject.transform.position = vector2;
+						steamObject.transform.position = point;
 						_destroyOnFade.Add(steamObject);
-						vector = vector2;
+						lastPoint = point;
 					}
 				}
 			}
@@ -222,18 +222,18 @@ public class IceDrawing : WorldDrawing
 		result.lines = new List<LineData>();
 		foreach (Line waterLine in _waterLines)
 		{
-			LineData item = default(LineData);
-			item.points = new List<Vector3Data>();
+			LineData lineData = default(LineData);
+			lineData.points = new List<Vector3Data>();
 			foreach (Vector3 abstractPoint in waterLine.abstractPoints)
 			{
-				item.points.Add(abstractPoint.ToVector3Data());
+				lineData.points.Add(abstractPoint.ToVector3Data());
 			}
 			Color color = waterLine.material.color;
-			item.simplified = waterLine.simplified;
-			item.zIndex = waterLine.zIndex;
-			item.color = new Vector4Data(color.r, color.g, color.b, color.a);
-			item.thickness = waterLine.thickness;
-			result.lines.Add(item);
+			lineData.simplified = waterLine.simplified;
+			lineData.zIndex = waterLine.zIndex;
+			lineData.color = new Vector4Data(color.r, color.g, color.b, color.a);
+			lineData.thickness = waterLine.thickness;
+			result.lines.Add(lineData);
 		}
 		return result;
 	}
